@@ -1,3 +1,4 @@
+using Firebase.Analytics;
 using UnityEngine;
 
 public class FireBaseManager : MonoBehaviour {
@@ -20,8 +21,10 @@ public class FireBaseManager : MonoBehaviour {
     }
 
     void InitializeFirebase() {
+        FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);
     }
 
     public void LogScreen(string _log) {
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventScreenView, FirebaseAnalytics.ParameterScreenName, _log);
     }
 }
