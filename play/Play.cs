@@ -20,6 +20,7 @@ public static class Play {
     public static bool Do(string line) {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+        int frames = 1;
         try {
             switch (words.FirstOrDefault()) {
                 case null:
@@ -30,8 +31,8 @@ public static class Play {
                     Show();
                     return true;
                 case "wait":
-                    for (int i = (int)Math.Round(Number(1) / Step); i > 0; i--) Engine.Frame(Step);
-                    return true;
+                    frames = (int)Math.Round(Number(1) / Step);
+                    break;
                 case "click":
                     Click(words[1]);
                     break;
@@ -54,7 +55,7 @@ public static class Play {
             Console.WriteLine(Usage);
             return true;
         }
-        Engine.Frame(Step);
+        for (; frames > 0; frames--) Engine.Frame(Step);
         return true;
     }
 
