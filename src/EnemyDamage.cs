@@ -22,7 +22,7 @@ public class EnemyDamage : MonoBehaviour {
     }
 
     /// <summary>
-    /// Life only drops while positive, and Die runs once it equals zero.
+    /// Life only drops while positive, and Die runs once it is zero or below.
     /// </summary>
     public void TakeDamage(int _damage) {
         if (currentLife > 0) {
@@ -30,7 +30,7 @@ public class EnemyDamage : MonoBehaviour {
             Blink();
         }
 
-        if (currentLife == 0) {
+        if (currentLife <= 0) {
             Die();
         }
     }

@@ -86,7 +86,7 @@ public class GameTests : GameTest {
         Do("wait 0.034");
         Assert.False(bomb);
         Assert.True(flier);
-        flier.GetComponent<EnemyDamage>().TakeDamage(1);
+        flier.GetComponent<EnemyDamage>().TakeDamage(2);
         Do("wait 0.034");
         Assert.False(flier);
         Assert.Equal(1, GameManager.killed);
