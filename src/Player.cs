@@ -40,7 +40,7 @@ public class Player : MonoBehaviour {
     }
 
     private bool IsPointerOverUIObject() {
-        bool _isTrue = false;
+        bool _isOverButton = false;
 
         PointerEventData eventData = new PointerEventData(EventSystem.current);
 
@@ -52,11 +52,11 @@ public class Player : MonoBehaviour {
         foreach (RaycastResult res in results) {
             // Only Buttons block aiming. Other UI under the pointer does not.
             if (res.gameObject.GetComponent<UnityEngine.UI.Button>() != null) {
-                _isTrue = true;
+                _isOverButton = true;
             }
         }
 
-        return _isTrue;
+        return _isOverButton;
     }
 
     public void RotateArm(float alpha) {

@@ -58,15 +58,15 @@ public class SDK : MonoBehaviour
         }
     }
 
-    public void OnShowAd(int a)
+    public void OnShowAd(int id)
     {
         GetSdk();
-        Debug.Log("dbg----------showAd "+a);
+        Debug.Log("dbg----------showAd "+id);
         if (Application.platform == RuntimePlatform.Android)
         {
             try
             {
-                currActivity.CallStatic("OnShowAd", a);
+                currActivity.CallStatic("OnShowAd", id);
             }
             catch (Exception e)
             {
@@ -76,7 +76,7 @@ public class SDK : MonoBehaviour
         else {
           // Off Android no video plays, so the reward is granted at once as if the host had
           // reported success.
-          videoSuccess(a+string.Empty);
+          videoSuccess(id+string.Empty);
         }
     }
 
@@ -140,15 +140,15 @@ public class SDK : MonoBehaviour
         }
     }
 
-    public bool GetAdFlag(int a)
+    public bool GetAdFlag(int id)
     {
         GetSdk();
-        Debug.Log("dbg----------GetAdFlag " + a);
+        Debug.Log("dbg----------GetAdFlag " + id);
         if (Application.platform == RuntimePlatform.Android)
         {
             try
             {
-                return currActivity.CallStatic<bool>("GetAdFlag", a);
+                return currActivity.CallStatic<bool>("GetAdFlag", id);
             }
             catch (Exception e)
             {

@@ -33,9 +33,9 @@ public class UIManager : MonoBehaviour
         // Static, so it must be reset here or a reload would carry over from the previous scene.
         reloadRocket = 0;
         SDK.Instance.reliveCount = 3;
-        foreach (AudioSource i in bgm)
+        foreach (AudioSource source in bgm)
         {
-            i.mute = !SDK.Instance.isSound;
+            source.mute = !SDK.Instance.isSound;
         }
 
         Instance = this;
