@@ -20,8 +20,7 @@ public class Garage : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         // Cash is read every frame, so changes made anywhere show at once.
-        int mCash = PlayerPrefs.GetInt("Cash");
-        cashText.text = mCash.ToString() + " $";
+        cashText.text = PlayerPrefs.GetInt("Cash").ToString() + " $";
     }
 
     /// <summary>

@@ -60,7 +60,7 @@ public class Player : MonoBehaviour {
     }
 
     public void RotateArm(float alpha) {
-        shootArm.transform.rotation = Quaternion.AngleAxis(alpha, new Vector3(0, 0, 1));
+        shootArm.transform.rotation = Quaternion.AngleAxis(alpha, Vector3.forward);
     }
 
     void KillEnemy(Vector2 _dir) {

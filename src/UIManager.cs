@@ -82,15 +82,15 @@ public class UIManager : MonoBehaviour
         levelText.text = "阶段 " + (GameManager.level + 1);
         if (car1.activeSelf == true)
         {
-            life1.fillAmount = (float)car1.GetComponent<PlayerDamage>().currentLife / (float)car1.GetComponent<PlayerDamage>().maxLife;
+            life1.fillAmount = (float)car1.GetComponent<PlayerDamage>().currentLife / car1.GetComponent<PlayerDamage>().maxLife;
         }
         if (car2.activeSelf == true)
         {
-            life2.fillAmount = (float)car2.GetComponent<PlayerDamage>().currentLife / (float)car2.GetComponent<PlayerDamage>().maxLife;
+            life2.fillAmount = (float)car2.GetComponent<PlayerDamage>().currentLife / car2.GetComponent<PlayerDamage>().maxLife;
         }
         if (car3.activeSelf == true)
         {
-            life3.fillAmount = (float)car3.GetComponent<PlayerDamage>().currentLife / (float)car3.GetComponent<PlayerDamage>().maxLife;
+            life3.fillAmount = (float)car3.GetComponent<PlayerDamage>().currentLife / car3.GetComponent<PlayerDamage>().maxLife;
         }
 
     }
